@@ -35,7 +35,7 @@ public class CoinHandler : MonoBehaviour {
 		// Nudges y only on every 4th frame, by at most 0.0001, with angle stepping 1 radian each
 		// time.
 		updateCount = (updateCount + 1)%4;
-		if (CanUpdate && updateCount == 0){
+		if (isEnabled && updateCount == 0){
 			pos = transform.localPosition;
 			transform.localPosition = new Vector3(pos.x,pos.y + Mathf.Sin(angle) * 0.0001f,pos.z);
 			angle+=1;

@@ -16,16 +16,18 @@ public class FacebookController : MonoBehaviour {
 	
 	/// <summary>
 	/// Login handlers are attached only while enabled. OnDisable removes the same handlers, so a
-	/// disabled object gets no Twitter callbacks.
+	/// disabled object gets no Twitter or Facebook callbacks.
 	/// </summary>
 	private void OnEnable() {
 		TwitterManager.loginSucceededEvent += loginSucceeded;
 		TwitterManager.loginFailedEvent += loginFailed;
+		FacebookManager.loginCompletedEvent += LoginCallback;
 	}
 	
 	private void OnDisable() {
 		TwitterManager.loginSucceededEvent -= loginSucceeded;
 		TwitterManager.loginFailedEvent -= loginFailed;
+		FacebookManager.loginCompletedEvent -= LoginCallback;
 	}
 	
 	/// <summary>

@@ -93,3 +93,5 @@ public class FireBall : MonoBehaviour
         Destroy(gameObject);
     }
 }
+
+public enum FlameAnimationKey { kThrow, kBlast, kSmoke }

@@ -23,7 +23,7 @@ public class MainMenu : MonoBehaviour
 			Menu.SetActive(false);
 			GameSelection.SetActive(true);
 			
-			if(PlayerPrefs.GetString("RemovedAds",string.Empty) != "Done" && GameObject.Find("AdsManager(Clone)") != null )
+			if(PlayerPrefs.GetString("RemoveAdds",string.Empty) != "Done" && GameObject.Find("AdsManager(Clone)") != null )
 			{
 				GameObject.Find("AdsManager(Clone)").GetComponent<AddsManager>().ShowCBInterstial();
 			}
@@ -35,14 +35,14 @@ public class MainMenu : MonoBehaviour
 		}
 		else if(button.gameObject.name == "RemoveAds" )
 		{
-			if( PlayerPrefs.GetString("RemovedAds",string.Empty) == "Done")
+			if( PlayerPrefs.GetString("RemoveAdds",string.Empty) == "Done")
 			{
 				GameObject.Find("Error").GetComponent<UILabel>().text="Ads already removed.";
 				StartCoroutine(HideErrorMessage());
 			}
 			else if( PlayerPrefs.GetInt(Constants.StorageKey.Coins.ToString(),0) >= 1000)
 			{
-				PlayerPrefs.SetString("RemovedAds","Done");
+				PlayerPrefs.SetString("RemoveAdds","Done");
 				PlayerPrefs.SetInt(Constants.StorageKey.Coins.ToString(),PlayerPrefs.GetInt(Constants.StorageKey.Coins.ToString(),0) - 1000);
 				GameObject.Find("AdsManager(Clone)").GetComponent<AddsManager>().HideAllAds();
 				GameObject.Find("Error").GetComponent<UILabel>().text="Ads removed.";

@@ -9,6 +9,24 @@ public class PopupHandler : MonoBehaviour
 	private static string status;
 	
 	
+	void OnEnable()
+	{
+		GoogleIAB.purchaseSucceededEvent += OnPurchaseSucceeded;
+	}
+	
+	void OnDisable()
+	{
+		GoogleIAB.purchaseSucceededEvent -= OnPurchaseSucceeded;
+	}
+	
+	void OnPurchaseSucceeded(string sku)
+	{
+		if(isCoin)
+			OnCoinsInappOnComplete();
+		else
+			OnGiftInappOnComplete();
+	}
+	
 	#region Public_
 	public void OnPanelShow()
 	{
@@ -88,7 +106,6 @@ public class PopupHandler : MonoBehaviour
 			break;
 		}
 		
-			giftPrefId=Application.loadedLevelName+giftPrefId;
 		GoogleIAB.purchaseProduct(inAppProductId);
 		
 	}
