@@ -162,7 +162,7 @@ namespace UnityEngine
 				}
 				if (floor != null)
 				{
-					to.y += top - bottomTo;
+					to.y = top - body.center.y + body.size.y * 0.5f;
 					rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
 					nowTouching.Add((body, floor));
 				}
