@@ -220,7 +220,7 @@ namespace UnityEngine
 	/// </summary>
 	public class Camera : Behaviour
 	{
-		public float aspect = 1, orthographicSize = 5, far = 1000;
+		public float aspect = (float)Screen.width / Screen.height, orthographicSize = 5, far = 1000;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.camera;
 		float UnitsPerPixel => 2 * orthographicSize / Screen.height;

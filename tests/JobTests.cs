@@ -94,14 +94,16 @@ public class JobTests : GameTest
 	{
 		EnterLawa(19);
 		PlayerPrefs.SetInt("GiftLot1", 1);
-		Do("click SubMenu", "click GiftLotBtn", "click GiftLot1", "wait 2", "press 320 600 0.6", "wait 1.5");
+		Do("click SubMenu", "click GiftLotBtn", "click GiftLot1", "wait 2", "press 320 500 0.6", "wait 1.5");
 		int before = Scene.UserCoins;
-		TakeOutput();
-		Do("click ShakeBtn", "wait 15");
+		Do("click ShakeBtn", "wait 8");
+		Assert.Equal(before + 1, Scene.UserCoins);
+		Assert.Equal("Coins Awarded", GameObject.Find("AwardText").GetComponent<TextMesh>().text);
+		Do("wait 7");
 		Assert.Empty(Dropped("(Clone)"));
 		Assert.InRange(Scene.UserCoins, before + 4, before + 10);
 		Assert.Equal(Scene.UserCoins.ToString(), Label("UserCoinsLabelRight"));
-		Assert.Contains(GameObject.Find("AwardText").GetComponent<TextMesh>().text, new[] { "Coins Awarded", "Gift Awarded" });
+		Assert.Equal("Gift Awarded", GameObject.Find("AwardText").GetComponent<TextMesh>().text);
 	}
 
 	[Fact]
