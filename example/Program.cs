@@ -32,6 +32,7 @@ public static class Program
 	public static void Command(string line)
 	{
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		var name = string.Join(" ", words.Skip(1));
 		try
 		{
 			switch (words.FirstOrDefault())
@@ -39,8 +40,8 @@ public static class Program
 				case null: break;
 				case "wait": Engine.Run(Number(words[1])); break;
 				case "click":
-					var button = Find(words[1]);
-					if (button != null && !UICamera.Click(button)) Console.WriteLine("click on " + words[1] + " did not get through");
+					var button = Find(name);
+					if (button != null && !UICamera.Click(button)) Console.WriteLine("click on " + name + " did not get through");
 					Engine.Frame();
 					break;
 				case "press":
@@ -53,7 +54,7 @@ public static class Program
 				case "pause": Engine.Pause(true); break;
 				case "resume": Engine.Pause(false); break;
 				case "decline": SignIn.declineNext = true; break;
-				case "show" when words.Length > 1: Show(words[1]); break;
+				case "show" when words.Length > 1: Show(name); break;
 				case "show": Show(); break;
 				default: Console.Error.WriteLine("unknown command: " + line); break;
 			}
