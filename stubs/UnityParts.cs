@@ -144,17 +144,18 @@ namespace UnityEngine
 				if (rb.useGravity) rb.velocity += gravity * dt;
 				var from = body.transform.position;
 				var to = from + rb.velocity * dt;
-				float bottomFrom = body.Min(from).y, bottomTo = body.Min(to).y, top = float.MinValue;
+				Vector3 min = body.Min(to), max = body.Max(to);
+				float bottomFrom = body.Min(from).y, bottomTo = min.y, top = float.MinValue;
 				Collider floor = null;
 				foreach (var other in all.Where(c => c.gameObject != body.gameObject))
 				{
 					if (other.isTrigger || body.isTrigger)
 					{
-						if (Overlap(body.Min(to), body.Max(to), other, true)) nowInside.Add((body, other));
+						if (Overlap(min, max, other, true)) nowInside.Add((body, other));
 						continue;
 					}
 					float otherTop = other.Max(other.transform.position).y;
-					if (rb.velocity.y <= 0 && bottomFrom >= otherTop - 0.01f && bottomTo < otherTop && otherTop > top && Overlap(body.Min(to), body.Max(to), other, false))
+					if (rb.velocity.y <= 0 && bottomFrom >= otherTop - 0.01f && bottomTo < otherTop && otherTop > top && Overlap(min, max, other, false))
 					{
 						floor = other;
 						top = otherTop;
