@@ -81,6 +81,7 @@ public class AddsManager : MonoBehaviour {
 			return;
 		}
 		interstitial.Show();
+		RequestInterstitial();
 	}
 
 	// admob - request fuctions

@@ -151,6 +151,7 @@ public class FacebookController : MonoBehaviour {
 		tex.Apply();
 		
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 
 		Wait.gameObject.GetComponent<UILabel>().text = "Please wait....";
 
@@ -169,7 +170,12 @@ public class FacebookController : MonoBehaviour {
 	private void UploadScreenshotCallback(string error, object result)
 	{
 		SetTouchAndShowMessage(true);
-		// Every completed share pays 4 coins. Neither error nor result is looked at.
+		// A failed post pays nothing; every other completed share pays 4 coins.
+		if (!string.IsNullOrEmpty(error)){
+			Wait.gameObject.GetComponent<UILabel>().text = "Facebook share failed.Please try again.";
+			StartCoroutine(HideWaitMessage());
+			return;
+		}
 		Util.GetGameSceneController().UserCoins += 4;
 		Wait.gameObject.GetComponent<UILabel>().text = "4 Coins rewarded. Thank you for playing:)";
 		GameObject.Find("UserCoinsLabelRight").GetComponent<UILabel>().text = Util.GetGameSceneController().UserCoins.ToString();

@@ -112,8 +112,8 @@ public abstract class TouchHandler : MonoBehaviour
         {
             if (touchStarted  || touchIsMoving)
             {
-                ResetAllVarOnTouchEnd ();
                 OnTouchEnd (currMousePos, duration, touchType);
+                ResetAllVarOnTouchEnd ();
 
             }
         }

@@ -22,7 +22,11 @@ namespace UnityEngine
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		public override string ToString() => name;
 		public static Object Instantiate(Object original) => Engine.Clone((GameObject)original);
-		public static void Destroy(Object o) => Engine.doomed.Add(Engine.Owner(o));
+		public static void Destroy(Object o)
+		{
+			if (o is GameObject || o is Component) Engine.doomed.Add(Engine.Owner(o));
+			else o.destroyed = true;
+		}
 		public static void DontDestroyOnLoad(Object o) => Engine.Owner(o).kept = true;
 	}
 

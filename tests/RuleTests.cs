@@ -65,6 +65,25 @@ public class RuleTests : GameTest
 		Assert.Equal(0, Scene.UserCoins);
 	}
 
+	class TouchRecorder : TouchHandler
+	{
+		public ScreenTouchType ended = (ScreenTouchType)(-1);
+		public TouchRecorder() { touchLongTriggTime = 0.5f; }
+		protected override void OnTouchStart(Vector3 tapPosition, ScreenTouchType touchType) { }
+		protected override void OnTouchMoved(Vector3 tapPosition, Vector3 deltaMove, float duration, ScreenTouchType touchType) { }
+		protected override void OnTouchEnd(Vector3 tapPosition, float duration, ScreenTouchType touchType) => ended = touchType;
+	}
+
+	[Fact]
+	public void ATouchEndsWithTheTypeItHadAndTheNextStartsNormal()
+	{
+		var touch = new GameObject("Touch").AddComponent<TouchRecorder>();
+		Do("press 10 10 0.6");
+		Assert.Equal(TouchHandler.ScreenTouchType.TouchLong, touch.ended);
+		Do("press 10 10 0.3");
+		Assert.Equal(TouchHandler.ScreenTouchType.TouchNormal, touch.ended);
+	}
+
 	[Fact]
 	public void AfterFourQuickDropsTheDropAreaRestsUntilTheCountdownEnds()
 	{
