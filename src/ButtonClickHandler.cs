@@ -50,26 +50,26 @@ public class ButtonClickHandler : MonoBehaviour {
 			gameObject.transform.parent.parent.gameObject.SetActive(false);
 
 			// A giftId outside GiftLot1 to GiftLot5 falls back to cutedragon.
-			Constants.GiftTypes giftName = Constants.GiftTypes.cutedragon;
+			Constants.GiftTypes giftType = Constants.GiftTypes.cutedragon;
 			switch(giftId){
 			case Constants.GiftLot1:
-				giftName = Constants.GiftTypes.cutedragon;
+				giftType = Constants.GiftTypes.cutedragon;
 				break;
 			case Constants.GiftLot2:
-				giftName = Constants.GiftTypes.Egg;
+				giftType = Constants.GiftTypes.Egg;
 				break;
 			case Constants.GiftLot3:
-				giftName = Constants.GiftTypes.FiryDragon;
+				giftType = Constants.GiftTypes.FiryDragon;
 				break;
 			case Constants.GiftLot4:
-				giftName = Constants.GiftTypes.goldbar;
+				giftType = Constants.GiftTypes.goldbar;
 				break;
 			case Constants.GiftLot5:
-				giftName = Constants.GiftTypes.thordragon;
+				giftType = Constants.GiftTypes.thordragon;
 				break;
 				
 			}
-			Util.GetGiftHandler().GenerateRandomGift(giftName);
+			Util.GetGiftHandler().GenerateRandomGift(giftType);
 		}
 	}
 

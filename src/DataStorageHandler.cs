@@ -56,8 +56,8 @@ public class DataStorageHandler : MonoBehaviour {
 			System.Random randomValue = new System.Random();
 			// The first read picks 1 to 4 gifts, the upper bound being excluded, and saves the
 			// number so it stays fixed afterwards.
-			int defaultMaxGiftsInLot = randomValue.Next(1,Constants.defaultMaxGiftsInLot);
-			PlayerPrefs.SetInt(giftId, defaultMaxGiftsInLot);
+			int giftsInLot = randomValue.Next(1,Constants.defaultMaxGiftsInLot);
+			PlayerPrefs.SetInt(giftId, giftsInLot);
 			return PlayerPrefs.GetInt(giftId);
 		}
 	}

@@ -34,7 +34,7 @@ public class FacebookController : MonoBehaviour {
 	/// Mask 0 stops the UI camera sending touch events, which blocks further clicks during a share.
 	/// Mask 1 lets only layer 0 receive them again.
 	/// </summary>
-	private void SetTouchAndShowMessage(bool touch){
+	private void SetTouch(bool touch){
 		if (touch == true){
 			GameObject.Find("MainCamera1").GetComponent<UICamera>().eventReceiverMask = 1;
 		}else{
@@ -44,7 +44,7 @@ public class FacebookController : MonoBehaviour {
 	
 	//twitter
 	private void TweetIt(){
-		SetTouchAndShowMessage(false);
+		SetTouch(false);
 		if( TwitterCombo.isLoggedIn() )
 			TweetAboutGame();
 		else{
@@ -64,7 +64,7 @@ public class FacebookController : MonoBehaviour {
 	private void loginFailed( string error ){
 		// TweetIt turned touch off before the login dialog, so a failed login must turn it back
 		// on.
-		SetTouchAndShowMessage(true);
+		SetTouch(true);
 		Wait.gameObject.GetComponent<UILabel>().text = "Twitter login failed.Please try again.";
 		StartCoroutine(HideWaitMessage());
 		Debug.Log("Twitter login failed: " + error);
@@ -131,7 +131,7 @@ public class FacebookController : MonoBehaviour {
 	//facebook
 	private void Share()
 	{
-		SetTouchAndShowMessage(false);
+		SetTouch(false);
 		ButtonClickedName = string.Empty;
 		Wait.gameObject.GetComponent<UILabel>().text = string.Empty;
 		StartCoroutine(UploadScreenshot(false));
@@ -169,7 +169,7 @@ public class FacebookController : MonoBehaviour {
 	//facebook
 	private void UploadScreenshotCallback(string error, object result)
 	{
-		SetTouchAndShowMessage(true);
+		SetTouch(true);
 		// A failed post pays nothing; every other completed share pays 4 coins.
 		if (!string.IsNullOrEmpty(error)){
 			Wait.gameObject.GetComponent<UILabel>().text = "Facebook share failed.Please try again.";

@@ -125,13 +125,13 @@ public class GameSceneController : MonoBehaviour
 
 		level = DataStorageHandler.GetLevel();
 		levelLabel.text = string.Empty + level;
-		TakeActionIfUserCoinsHaveFinished();
+		StartCoinRenewTimer();
 	}
 
-	public void TakeActionIfUserCoinsHaveFinished()
+	public void StartCoinRenewTimer()
 	{
-		// Called once from InitializeData; the refill timer runs continuously, not only when coins
-		// reach zero. Level 3 gives 20 + 6 = 26 seconds.
+		// Called once from InitializeData; the refill timer runs continuously, whatever the coins.
+		// Level 3 gives 20 + 6 = 26 seconds.
 		TotalTimeReniewCoins = 20 + 2*(level);
 		CurrTimeReniewCoins = DataStorageHandler.GetTimeForCoinRenew();
 		renewTimeCoinLabel.gameObject.SetActive(true);
@@ -208,10 +208,10 @@ public class GameSceneController : MonoBehaviour
 		TotalTimeReniewCoins = 20 + 2*(level); //after every level timer will increases by 2sec
 		// Convert.ToInt32 rounds to nearest (half to even): level 2 adds 0, level 3 adds 1 (0.6),
 		// level 8 adds 2 (1.6).
-		int value = System.Convert.ToInt32( 0.2f*level ); //after every level coins have to collect increases by 0.2 * Level
+		int levelCoinsIncrease = System.Convert.ToInt32( 0.2f*level ); //after every level coins have to collect increases by 0.2 * Level
 
 		// The coins needed per level grow by that amount and never exceed 30.
-		totalLevelCoins = (totalLevelCoins + value <= 30 )? (totalLevelCoins+value): 30 ;
+		totalLevelCoins = (totalLevelCoins + levelCoinsIncrease <= 30 )? (totalLevelCoins+levelCoinsIncrease): 30 ;
 		particleGenerator.GenerateLevelUpParticle();
 		levelUpEvent.Play();
 	}

@@ -27,7 +27,7 @@ public class GameTouchHandler : TouchHandler
 		}
 	}
 
-	string timeLeftSuffix = string.Empty;
+	string timeLeftPrefix = string.Empty;
 	
 	/// <summary>
 	/// Counts charges left and doubles as the index of the next circle to glow; starts at 4, so
@@ -121,7 +121,7 @@ public class GameTouchHandler : TouchHandler
 				// is never displayed.
 				Invoke("EnableAllCirclesAndCollider", 4);
 				currTime = 5;
-				timeLeft.text = timeLeftSuffix + currTime;
+				timeLeft.text = timeLeftPrefix + currTime;
 				InvokeRepeating("IncrementCounter", 0 ,1 );
 				
 			}
@@ -141,7 +141,7 @@ public class GameTouchHandler : TouchHandler
 		}
 		else
 		{
-			timeLeft.text = timeLeftSuffix + currTime;
+			timeLeft.text = timeLeftPrefix + currTime;
 		}
 		
 		currTime--;

@@ -41,13 +41,13 @@ public class GiftModel : MonoBehaviour {
 			}
 		}
 		
-		float gart=(Mathf.CeilToInt(transform.localPosition.z)+6)*100f;
-		if(gart<600)
+		float mass=(Mathf.CeilToInt(transform.localPosition.z)+6)*100f;
+		if(mass<600)
 		{
-			gart/=10;
+			mass/=10;
 		}
-		if(gart>0)
-			rigidbody.mass=gart;
+		if(mass>0)
+			rigidbody.mass=mass;
 		
 	}
 	#endregion
