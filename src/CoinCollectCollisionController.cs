@@ -23,8 +23,7 @@ public class CoinCollectCollisionController : MonoBehaviour {
 			gs.UserCoins++;
 			gs.userCoinsLabel.text = string.Empty + gs.UserCoins;
 
-			GameSceneController gsc = Util.GetGameSceneController();
-			gsc.OnCoinCollectCollision(collision);
+			gs.OnCoinCollectCollision(collision);
 			Destroy(collision.gameObject);
 			Util.GetGameSceneController().PlayAwardAnimation("Coins Awarded");
 		}

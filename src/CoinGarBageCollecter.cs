@@ -8,8 +8,6 @@ public class CoinGarBageCollecter : MonoBehaviour {
 		GiftModel giftModel = collision.gameObject.GetComponent<GiftModel>();
 
 		if (collision.gameObject.name.Contains("Coin") == true){
-			GameSceneController gsc = Util.GetGameSceneController();
-
 			Destroy(collision.gameObject);
 		}
 		else if (giftModel != null){

@@ -218,7 +218,7 @@ public class GameSceneController : MonoBehaviour
 
 	public void ResetLevelUpLocalPos()
     {
-        levelUpEvent.gameObject.transform.localPosition = new Vector3(this.levelUpLabelPos.x, this.levelUpLabelPos.y, this.levelUpLabelPos.z);
+        levelUpEvent.gameObject.transform.localPosition = levelUpLabelPos;
 	}
 
 	public void PlayAwardAnimation( string text )

@@ -37,7 +37,6 @@ public class GameTouchHandler : TouchHandler
 	
 	public void Start()
 	{
-		GameObject obj = CoinToInstantiate; 
 		timeLeft.gameObject.SetActive(false);
 	}
 	
@@ -68,13 +67,12 @@ public class GameTouchHandler : TouchHandler
 			gsController.UserCoins--;
 			gsController.userCoinsLabel.text = string.Empty + gsController.UserCoins;
 			
-			Debug.Log( CoinToInstantiate.gameObject.name );
-			coin  = Instantiate( CoinToInstantiate.gameObject ) as GameObject;
+			Debug.Log( CoinToInstantiate.name );
+			coin  = Instantiate( CoinToInstantiate ) as GameObject;
 			Vector3 scale = coin.transform.localScale;
 			coin.SetActive( true );
 			
 
-            CoinHandler coinHandler    = coin.GetComponent<CoinHandler>();
             coin.transform.parent = coinsParent.transform;
 
 			coin.rigidbody.useGravity = true;
@@ -94,14 +92,13 @@ public class GameTouchHandler : TouchHandler
 			left = left * multiply;
 			coin.rigidbody.angularVelocity = new Vector3 ( 0f, left , 100f);
 			
-			Vector3 coinWorldCoordinate = coin.transform.position; 
 			// collisionVector comes from the base TouchHandler; the local y is then overridden to
 			// 21 so every coin drops from the same height.
-			coin.transform.position =     new Vector3 (collisionVector.x, collisionVector.y, collisionVector.z);
+			coin.transform.position = collisionVector;
 
 			Vector3 pos = coin.transform.localPosition;
 			coin.transform.localPosition = new Vector3(pos.x, 21, pos.z);
-			coin.transform.localScale = new Vector3 ( scale.x, scale.y, scale.z);
+			coin.transform.localScale = scale;
 			
 			coinsDropCounter++;
 			

@@ -48,7 +48,7 @@ public class GiftHandler : MonoBehaviour
 	    giftGameObject.GetComponent<GiftModel>().LockVibrationAfterSeconds(3);
 		giftGameObject.transform.parent = transform.parent;
 		
-		giftGameObject.transform.localScale = new Vector3(tempGiftGameObj.transform.localScale.x,tempGiftGameObj.transform.localScale.y, tempGiftGameObj.transform.localScale.z );
+		giftGameObject.transform.localScale = tempGiftGameObj.transform.localScale;
 		// Spots are used in turn and wrap around, so with 3 spots the order is 0, 1, 2, 0.
 		giftGameObject.transform.position = giftDropPos[count].position;															
 		giftGameObject.SetActive(true);
@@ -67,7 +67,7 @@ public class GiftHandler : MonoBehaviour
 
 		int index = random.Next(0,total);
 
-		List<GiftTypes> giftType = Enumerable.ToList( Enumerable.Cast<GiftTypes>( (GiftTypes[])System.Enum.GetValues( typeof(GiftTypes) ) ) );
+		List<GiftTypes> giftType = System.Enum.GetValues( typeof(GiftTypes) ).Cast<GiftTypes>().ToList();
 
 		return giftType[index];
 	}

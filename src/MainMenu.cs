@@ -11,7 +11,7 @@ public class MainMenu : MonoBehaviour
 	public void Start(){
 		
 		if( AddsManager.IsAlreadyDone == false ){
-		GameObject go = Instantiate(Resources.Load("AdsManager"))as GameObject;
+		Instantiate(Resources.Load("AdsManager"));
 		}
 	}
 	

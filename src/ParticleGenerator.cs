@@ -16,13 +16,13 @@ public class ParticleGenerator : MonoBehaviour {
 		int selectedParticle=rand.Next(1,totalNoOfParticles);
 		
 		string path="Particles/"+selectedParticle;
-		GameObject particleObj=GetParticleToGenerate(path,index);
+		GetParticleToGenerate(path,index);
 	}
 	
 	public void GenerateLevelUpParticle()
 	{
 		string path="Particles/LevelUp";
-		GameObject particleObj=GetParticleToGenerate(path,4);
+		GetParticleToGenerate(path,4);
 	}
 	#endregion
 	

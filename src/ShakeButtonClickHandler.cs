@@ -69,12 +69,10 @@ public class ShakeButtonClickHandler : MonoBehaviour {
 	{
 		if(enable)
 		{
-		  Color color=this.gameObject.GetComponentInChildren<UISlicedSprite>().color;
 		  this.gameObject.GetComponentInChildren<UISlicedSprite>().color=new Color(1,1,1,0.8f);
 		}
 		else
 		{
-		  Color color=this.gameObject.GetComponentInChildren<UISlicedSprite>().color;
 		  this.gameObject.GetComponentInChildren<UISlicedSprite>().color=new Color(80f/256f,76f/256f,76f/256f,0.8f);
 		}	
 	}

@@ -49,8 +49,6 @@ public abstract class TouchHandler : MonoBehaviour
     /// </summary>
     protected Vector3 ConvertScreenToWorld (Vector3 tapPosition)
     {
-        var cam = this.cam;
-
         return cam.ScreenToWorldPoint (tapPosition);
     }
 
@@ -60,8 +58,6 @@ public abstract class TouchHandler : MonoBehaviour
     /// </summary>
     protected GameObject GetTouchedGameObj (Vector3 tapPosition)
     {
-        var cam = this.cam;
-
         if (cam != null) {
             var tempRay = cam.ScreenPointToRay (tapPosition);
 

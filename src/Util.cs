@@ -26,13 +26,8 @@ public class Util {
 	public static string GetTimeLeftInString(float first, float second)
 	{
 		TimeSpan timeSpan = TimeSpan.FromSeconds (second - first);
-		string timeText = string.Empty;
-		string min = string.Empty;
-		string sec = string.Empty;
-
-		timeText = timeSpan.Hours < 10 ? ("0" + timeSpan.Hours) : string.Empty + timeSpan.Hours;
-		min = timeSpan.Minutes < 10 ? ("0" + timeSpan.Minutes) : string.Empty + timeSpan.Minutes;
-		sec = timeSpan.Seconds < 10 ? ("0" + timeSpan.Seconds) : string.Empty + timeSpan.Seconds;
+		string min = timeSpan.Minutes < 10 ? ("0" + timeSpan.Minutes) : string.Empty + timeSpan.Minutes;
+		string sec = timeSpan.Seconds < 10 ? ("0" + timeSpan.Seconds) : string.Empty + timeSpan.Seconds;
 
 
 		return min + " : " + sec;
