@@ -9,7 +9,7 @@ public class GameSceneController : MonoBehaviour
 	public UILabel userCoinsLabel;
 	public TextMesh lbAward;
 
-	private int userCoins = 50;
+	private int userCoins = defaultCoins;
 	private float totalTimeReniewCoins = 20;
 	private float currTimeReniewCoins = -1;
 
@@ -55,7 +55,7 @@ public class GameSceneController : MonoBehaviour
 		{
 			// Refill period is capped at 59 seconds; with 20 + 2*level the cap is reached from
 			// level 20 onward (20 + 2*20 = 60 becomes 59).
-			totalTimeReniewCoins = (value <= 59)?value:59; // limit the time_Renew upto 59 sec.
+			totalTimeReniewCoins = (value <= MaxReniewTime)?value:MaxReniewTime; // limit the time_Renew upto 59 sec.
 		}
 	}
 
