@@ -3,11 +3,11 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, numbered as there.</summary>
+/// <summary>One test a job.</summary>
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_StartSetsAdsUpOnceAndTheMenuOpensTheSceneChoice()
+	public void StartSetsAdsUpOnceAndTheMenuOpensTheSceneChoice()
 	{
 		Assert.Equal("SceneMainMenu", Application.loadedLevelName);
 		Do("click Play");
@@ -24,7 +24,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_RemovingAdsTakes1000CoinsAndALaterStartSetsNoAdsUp()
+	public void RemovingAdsTakes1000CoinsAndALaterStartSetsNoAdsUp()
 	{
 		PlayerPrefs.SetInt("Coins", 1000);
 		TakeOutput();
@@ -41,7 +41,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_TheBannerComesBackEvery30SecondsUntilAdsAreRemoved()
+	public void TheBannerComesBackEvery30SecondsUntilAdsAreRemoved()
 	{
 		EnterLawa();
 		TakeOutput();
@@ -55,7 +55,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_EnteringAGameShowsTheStoredCoinsLevelAndRefillTime()
+	public void EnteringAGameShowsTheStoredCoinsLevelAndRefillTime()
 	{
 		PlayerPrefs.SetInt("Coins", 77);
 		PlayerPrefs.SetFloat("timeForCoinsRenew", 5);
@@ -74,7 +74,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_ALongPressCostsACoinAndDropsOneWhereItWasPressed()
+	public void ALongPressCostsACoinAndDropsOneWhereItWasPressed()
 	{
 		EnterLawa();
 		Do("press 320 600 0.6", "wait 1.5");
@@ -90,7 +90,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_TheCollectorPaysOneForACoinAndThreeToNineForAGift()
+	public void TheCollectorPaysOneForACoinAndThreeToNineForAGift()
 	{
 		EnterLawa(19);
 		PlayerPrefs.SetInt("GiftLot1", 1);
@@ -107,7 +107,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_ThreeSecondsAfterTheLevelsCoinsTheLevelRises()
+	public void ThreeSecondsAfterTheLevelsCoinsTheLevelRises()
 	{
 		EnterLawa(19);
 		DropCoins(10);
@@ -130,7 +130,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_ACoinComesBackEachRefillPeriodAndTheTimeIsKept()
+	public void ACoinComesBackEachRefillPeriodAndTheTimeIsKept()
 	{
 		EnterLawa();
 		Do("wait 20.6");
@@ -146,7 +146,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_GiftsFallAtTheDropSpotsInTurnAfterTheCollectedCoins()
+	public void GiftsFallAtTheDropSpotsInTurnAfterTheCollectedCoins()
 	{
 		EnterLawa(19);
 		DropCoins(19);
@@ -162,7 +162,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_ALandingGiftPushesNearbyCoinsAway()
+	public void ALandingGiftPushesNearbyCoinsAway()
 	{
 		EnterLawa(19);
 		Do("press 320 600 0.6", "wait 1.5");
@@ -173,7 +173,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_ACoinFallingOffASideIsRemovedAndPaysNothing()
+	public void ACoinFallingOffASideIsRemovedAndPaysNothing()
 	{
 		EnterLawa();
 		Do("press 620 600 0.6", "wait 2");
@@ -182,7 +182,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_AGiftLotDropsItsGiftAndCountsDown()
+	public void AGiftLotDropsItsGiftAndCountsDown()
 	{
 		EnterLawa();
 		PlayerPrefs.SetInt("GiftLot1", 2);
@@ -195,7 +195,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_TheShopAsksTheStoreAndCreditsNothingUnpaid()
+	public void TheShopAsksTheStoreAndCreditsNothingUnpaid()
 	{
 		EnterLawa();
 		PlayerPrefs.SetInt("GiftLot1", 1);
@@ -211,7 +211,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_AShakePushesTheCoinsForwardPausesTheirNudgeAndRestsTheButton()
+	public void AShakePushesTheCoinsForwardPausesTheirNudgeAndRestsTheButton()
 	{
 		EnterLawa(19);
 		Do("press 320 600 0.6", "wait 1.5", "click ShakeBtn");
@@ -237,7 +237,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_AFirstFacebookShareSignsInPostsAndPays4Coins()
+	public void AFirstFacebookShareSignsInPostsAndPays4Coins()
 	{
 		EnterLawa();
 		var said = Capture("click FacebookShareBtn");
@@ -254,7 +254,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_EachResumeCountsAPlay()
+	public void EachResumeCountsAPlay()
 	{
 		EnterLawa();
 		Do("pause");
@@ -264,7 +264,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_ThePusherMovesBackAndForth()
+	public void ThePusherMovesBackAndForth()
 	{
 		EnterLawa();
 		var pusher = GameObject.Find("Pusher").transform;
@@ -275,7 +275,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_TheScreenAndCamerasAreFitted()
+	public void TheScreenAndCamerasAreFitted()
 	{
 		Start(768, 1024);
 		EnterLawa();
@@ -287,7 +287,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_CoinsAndGiftsPlayTheirSoundsWhenTheyAppear()
+	public void CoinsAndGiftsPlayTheirSoundsWhenTheyAppear()
 	{
 		EnterLawa();
 		var sound = Util.soundHandler;
@@ -302,7 +302,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_StorageOutlastsARestart()
+	public void StorageOutlastsARestart()
 	{
 		EnterLawa(4);
 		Do("press 320 600 0.6", "click SubMenu", "click GiftLotBtn", "resume");
