@@ -50,21 +50,21 @@ public class Constants {
 	public const string GIFT_THOR_GOLDBAR = "goldbar_gift";
 
 	//GiftLot
-	public const string GiftLot1 = "GiftLot1";
 	/// <summary>
 	/// GiftLot1 to GiftLot5 must equal the lot objects' names. ButtonClickHandler switches on them,
 	/// and they are also the PlayerPrefs keys for lot counts.
 	/// </summary>
+	public const string GiftLot1 = "GiftLot1";
 	public const string GiftLot2 = "GiftLot2";
 	public const string GiftLot3 = "GiftLot3";
 	public const string GiftLot4 = "GiftLot4";
 	public const string GiftLot5 = "GiftLot5";
 
 	//BUY
-	public const string Gift_1 = "com.prisalio.fishdozer.inapp2";
 	/// <summary>
 	/// Gift_1 to Coin_4 are store product IDs. AddsManager queries the same strings.
 	/// </summary>
+	public const string Gift_1 = "com.prisalio.fishdozer.inapp2";
 	public const string Coin_1 = "com.prisalio.fishdozer.inapp6";
 	public const string Coin_2 = "com.prisalio.fishdozer.inapp7";
 	public const string Coin_3 = "com.prisalio.fishdozer.inapp8";
