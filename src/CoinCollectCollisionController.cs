@@ -25,7 +25,7 @@ public class CoinCollectCollisionController : MonoBehaviour {
 
 			gs.OnCoinCollectCollision(collision);
 			Destroy(collision.gameObject);
-			Util.GetGameSceneController().PlayAwardAnimation("Coins Awarded");
+			gs.PlayAwardAnimation("Coins Awarded");
 		}
 	}	
 }
